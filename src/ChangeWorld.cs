@@ -1,0 +1,83 @@
+using UnityEngine;
+
+public class ChangeWorld : MonoBehaviour 
+{	
+	public float y;
+	
+	public float ybox;
+	
+	private bool flag = true;
+	
+	private bool alive = true;
+	
+	public GameObject oppositeObject;
+	
+	public int world = 1;
+	
+	void OnCollisionStay2D(Collision2D myCollision)
+	{
+		bool cond = true;
+		
+		if(alive == false)
+		{
+			return;
+		}
+		
+		// Swaps to the opposite object placed at this position shifted by y, then deactivates this
+		// one.
+		if(Input.GetKeyUp(KeyCode.Q) && flag == cond)
+		{
+			oppositeObject.SetActive(true);
+			oppositeObject.transform.position = gameObject.transform.position;
+			oppositeObject.transform.Translate(new Vector3(0, y,0));
+			gameObject.SetActive(false);
+		}
+		
+		if(myCollision.gameObject.name == "box" && flag == cond )
+		{
+			// Repeats on every contact step while E is held.
+			if(Input.GetKey(KeyCode.E))
+			{
+				// World 0 moves the box down by ybox and inverts its gravity; world 1 does the
+				// reverse. Velocity is cleared so earlier motion does not carry over.
+				if(world == 0)
+				{
+					Vector2 vector = myCollision.gameObject.transform.position;
+					vector.y -= ybox;
+					myCollision.gameObject.rigidbody2D.gravityScale = -1;
+					myCollision.gameObject.transform.rigidbody2D.velocity = new Vector2(0,0);
+					myCollision.gameObject.transform.position = vector;
+				}
+				else
+				{
+					Vector2 vector = myCollision.gameObject.transform.position;
+					vector.y += ybox;
+					myCollision.gameObject.rigidbody2D.gravityScale = 1;
+					myCollision.gameObject.transform.rigidbody2D.velocity = new Vector2(0,0);
+					myCollision.gameObject.transform.position = vector;
+				}
+			}
+		}
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}
+	
+	
+	void OnTriggerEnter2D(Collider2D myCollision){
+		if(myCollision.gameObject.tag == "Finish"){
+		// Switching and flipping are blocked while inside a Finish trigger; leaving any trigger
+		// unblocks them.
+		flag = false;
+		}
+	}
+	
+	
+		void OnTriggerExit2D(Collider2D myCollision){		
+			flag = true;
+	}
+
+}
