@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine (4.x API), not the engine: objects, fields and lists with only the members
-// the scripts use and the few the host (example/) needs to drive them. No physics, no rendering, no scene files.
+// A plain stand-in for the Unity engine (4.x API): objects, fields and lists with the members the scripts use and
+// the few the host in example/ needs. No physics, no rendering, no scene files.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,7 +29,6 @@ namespace UnityEngine {
 	public class Object {
 		public string name;
 
-		// Destroying a component removes it from its object.
 		public static void Destroy(Object obj)
 		{
 			Component component = obj as Component;
@@ -72,7 +71,7 @@ namespace UnityEngine {
 
 		public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
 
-		// Calls the method, private or not, on each script of this object that has it.
+		// Calls the method, private or not, on each script that has it.
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach(Component script in GetComponents(typeof(MonoBehaviour)))
@@ -115,7 +114,7 @@ namespace UnityEngine {
 
 		public float gravityScale = 1;
 
-		// The force added since the host's last step, which applies and clears it.
+		// Applied and cleared by the host at its step.
 		public Vector2 force;
 
 		public void AddForce(Vector2 force) { this.force = new Vector2(this.force.x + force.x, this.force.y + force.y); }
@@ -136,7 +135,6 @@ namespace UnityEngine {
 	}
 
 	public class Animator : Component {
-		// The state last played.
 		public string state;
 
 		public void Play(string stateName) { state = stateName; }
@@ -165,7 +163,7 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Component {
-		// Coroutines waiting on a WaitForSeconds, resumed by RunCoroutines once it has passed.
+		// Each waits on its WaitForSeconds; RunCoroutines resumes it once that has passed.
 		public static List<IEnumerator> waiting = new List<IEnumerator>();
 
 		public void StartCoroutine(IEnumerator routine)
@@ -187,7 +185,7 @@ namespace UnityEngine {
 	public static class Input {
 		static List<KeyCode> held = new List<KeyCode>(), before = new List<KeyCode>();
 
-		// The host gives the keys held in each new frame.
+		// The keys held in the host's new frame.
 		public static void SetKeys(IEnumerable<KeyCode> keys)
 		{
 			before = held;
@@ -202,15 +200,15 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		// The build's levels in order, set by the host.
+		// The build's levels in order, given by the host.
 		public static string[] levels;
 
 		public static int loadedLevel;
 
-		// The level asked for, or -1; the host loads it at the end of the frame.
+		// The level asked for, or -1; the host loads it after the frame.
 		public static int requested = -1;
 
-		// Set by Quit; the host ends at the end of the frame.
+		// The host ends after the frame.
 		public static bool quitting;
 
 		public static void LoadLevel(int index) { requested = index; }
