@@ -6,6 +6,7 @@ using System.Reflection;
 /// Set up like any inspector field: Invoke calls the method named here on the target's scripts, where it is marked
 /// [Signal], private or not.
 /// </summary>
+[Serializable]
 public class Signal {
 
 	public GameObject target;
