@@ -21,7 +21,7 @@ public class JobTests {
 	
 	static void WaitForCoroutines()
 	{
-		while(MonoBehaviour.waiting.Count > 0) Host.Frame("");
+		for(int i = 0; i < 100 && MonoBehaviour.waiting.Count > 0; i++) Host.Frame("");
 	}
 	
 	static string Animation(GameObject player)
