@@ -10,6 +10,8 @@ public class ChangeWorld : MonoBehaviour
 	
 	private bool alive = true;
 	
+	private bool heldQ = false;
+	
 	public GameObject oppositeObject;
 	
 	public int world = 1;
@@ -24,14 +26,16 @@ public class ChangeWorld : MonoBehaviour
 		}
 		
 		// Swaps to the opposite object placed at this position shifted by y, then deactivates this
-		// one.
-		if(Input.GetKeyUp(KeyCode.Q) && flag == cond)
+		// one. Q counts as released once it is up after being held at or since the last contact
+		// step, so a release in a frame with no contact step is not missed.
+		if(heldQ && !Input.GetKey(KeyCode.Q) && flag == cond)
 		{
 			oppositeObject.SetActive(true);
 			oppositeObject.transform.position = gameObject.transform.position;
 			oppositeObject.transform.Translate(new Vector3(0, y,0));
 			gameObject.SetActive(false);
 		}
+		heldQ = Input.GetKey(KeyCode.Q);
 		
 		if(myCollision.gameObject.name == "box" && flag == cond )
 		{
@@ -64,6 +68,7 @@ public class ChangeWorld : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
+		if(Input.GetKey(KeyCode.Q)) heldQ = true;
 	}
 	
 	

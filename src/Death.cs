@@ -3,6 +3,8 @@ using System.Collections;
 
 public class Death : MonoBehaviour {
 
+	private bool dying = false;
+
 	// Use this for initialization
 	void Start () {
 	
@@ -11,12 +13,16 @@ public class Death : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// Each frame K is held replays the animation and starts another reload coroutine.
+		// Each frame K is held replays the animation; the reload coroutine starts once.
 		if(Input.GetKey(KeyCode.K))
 		{
 			Animator anim = (Animator)gameObject.GetComponent("Animator");
 			anim.Play("death");
-			StartCoroutine(Die());
+			if(!dying)
+			{
+				dying = true;
+				StartCoroutine(Die());
+			}
 		}
 	}
 	

@@ -4,7 +4,7 @@ public class Porter : MonoBehaviour {
 
 	void OnCollisionStay2D(Collision2D myCollision)
 	{
-		if(myCollision.gameObject.name == "box" && Input.GetKeyDown(KeyCode.LeftShift))
+		if(myCollision.gameObject.name == "box" && Input.GetKeyDown(KeyCode.LeftShift) && gameObject.GetComponent("SpringJoint2D") == null)
 		{
 			// Holding Shift against a box ties it with a spring joint. Releasing Shift removes the
 			// joint in Update.

@@ -48,7 +48,7 @@ public class go : MonoBehaviour {
 			return;
 		}
 		
-		if(myCollision.gameObject.name == "Finish")
+		if(myCollision.gameObject.name == "Finish" && state != "win")
 		{
 			// Moves the object named END to a fixed point, then returns to the menu after four
 			// seconds.

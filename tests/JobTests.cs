@@ -99,6 +99,8 @@ public class JobTests {
 		GameObject player = Level("Q player+ground");
 		Assert.Equal(new Vector3(0, -6, 0), Run("player+ground").transform.position);
 		Assert.False(player.activeSelf);
+		Run("Q player1+ground1", "", "player1+ground1");
+		Assert.True(player.activeSelf);
 	}
 	
 	[Fact]
