@@ -18,8 +18,6 @@ public class ChangeWorld : MonoBehaviour
 	
 	void OnCollisionStay2D(Collision2D myCollision)
 	{
-		bool cond = true;
-		
 		if(alive == false)
 		{
 			return;
@@ -28,7 +26,7 @@ public class ChangeWorld : MonoBehaviour
 		// Swaps to the opposite object placed at this position shifted by y, then deactivates this
 		// one. Q counts as released once it is up after being held at or since the last contact
 		// step, so a release in a frame with no contact step is not missed.
-		if(heldQ && !Input.GetKey(KeyCode.Q) && flag == cond)
+		if(heldQ && !Input.GetKey(KeyCode.Q) && flag)
 		{
 			oppositeObject.SetActive(true);
 			oppositeObject.transform.position = gameObject.transform.position;
@@ -37,7 +35,7 @@ public class ChangeWorld : MonoBehaviour
 		}
 		heldQ = Input.GetKey(KeyCode.Q);
 		
-		if(myCollision.gameObject.name == "box" && flag == cond )
+		if(myCollision.gameObject.name == "box" && flag)
 		{
 			// Repeats on every contact step while E is held.
 			if(Input.GetKey(KeyCode.E))
@@ -49,7 +47,7 @@ public class ChangeWorld : MonoBehaviour
 					Vector2 vector = myCollision.gameObject.transform.position;
 					vector.y -= ybox;
 					myCollision.gameObject.rigidbody2D.gravityScale = -1;
-					myCollision.gameObject.transform.rigidbody2D.velocity = new Vector2(0,0);
+					myCollision.gameObject.rigidbody2D.velocity = new Vector2(0,0);
 					myCollision.gameObject.transform.position = vector;
 				}
 				else
@@ -57,7 +55,7 @@ public class ChangeWorld : MonoBehaviour
 					Vector2 vector = myCollision.gameObject.transform.position;
 					vector.y += ybox;
 					myCollision.gameObject.rigidbody2D.gravityScale = 1;
-					myCollision.gameObject.transform.rigidbody2D.velocity = new Vector2(0,0);
+					myCollision.gameObject.rigidbody2D.velocity = new Vector2(0,0);
 					myCollision.gameObject.transform.position = vector;
 				}
 			}

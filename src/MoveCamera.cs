@@ -18,9 +18,9 @@ public class MoveCamera : MonoBehaviour {
 		
 		// The camera follows the player's x only within [minX, maxX] and keeps its own y and z.
 		// Outside that range it stays where it last was.
-		if(pos.x >= minX && GameObject.FindWithTag("Player").transform.position.x <= maxX)
+		if(pos.x >= minX && pos.x <= maxX)
 		{
-			gameObject.transform.position = new Vector3(GameObject.FindWithTag("Player").transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
+			gameObject.transform.position = new Vector3(pos.x, gameObject.transform.position.y, gameObject.transform.position.z);
 		}
 	}
 }

@@ -70,8 +70,7 @@ public class go : MonoBehaviour {
 			{
 				foreach(ContactPoint2D contact in myCollision.contacts)
 				{
-					Vector2 coord = contact.point;
-					if(coord.y <= gameObject.transform.position.y)
+					if(contact.point.y <= gameObject.transform.position.y)
 					{
 						cond = true;
 					}
