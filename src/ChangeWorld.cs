@@ -6,7 +6,7 @@ public class ChangeWorld : MonoBehaviour
 	
 	public float ybox;
 	
-	private bool flag = true;
+	private bool canSwitch = true;
 	
 	private bool alive = true;
 	
@@ -26,7 +26,7 @@ public class ChangeWorld : MonoBehaviour
 		// Swaps to the opposite object placed at this position shifted by y, then deactivates this
 		// one. Q counts as released once it is up after being held at or since the last contact
 		// step, so a release in a frame with no contact step is not missed.
-		if(heldQ && !Input.GetKey(KeyCode.Q) && flag)
+		if(heldQ && !Input.GetKey(KeyCode.Q) && canSwitch)
 		{
 			oppositeObject.SetActive(true);
 			oppositeObject.transform.position = gameObject.transform.position;
@@ -35,7 +35,7 @@ public class ChangeWorld : MonoBehaviour
 		}
 		heldQ = Input.GetKey(KeyCode.Q);
 		
-		if(myCollision.gameObject.name == "box" && flag)
+		if(myCollision.gameObject.name == "box" && canSwitch)
 		{
 			// Repeats on every contact step while E is held.
 			if(Input.GetKey(KeyCode.E))
@@ -70,17 +70,17 @@ public class ChangeWorld : MonoBehaviour
 	}
 	
 	
-	void OnTriggerEnter2D(Collider2D myCollision){
-		if(myCollision.gameObject.tag == "Finish"){
+	void OnTriggerEnter2D(Collider2D myCollider){
+		if(myCollider.gameObject.tag == "Finish"){
 		// Switching and flipping are blocked while inside a Finish trigger; leaving any trigger
 		// unblocks them.
-		flag = false;
+		canSwitch = false;
 		}
 	}
 	
 	
-		void OnTriggerExit2D(Collider2D myCollision){		
-			flag = true;
+		void OnTriggerExit2D(Collider2D myCollider){		
+			canSwitch = true;
 	}
 
 }

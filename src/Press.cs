@@ -9,7 +9,7 @@ public class Press : MonoBehaviour
 	
 	public float y;
 	
-	private int flag;
+	private int returning;
 	
 	public bool rot;
 	
@@ -24,7 +24,7 @@ public class Press : MonoBehaviour
 	{
 		if(myCollision.gameObject != null)
 		{
-			flag = 1;
+			returning = 1;
 		}
 		
 		
@@ -34,7 +34,7 @@ public class Press : MonoBehaviour
 	{
 		// After any contact the press moves at vertical speed y until it is back at or above its
 		// start height.
-		if(flag == 1)
+		if(returning == 1)
 		{
 			gameObject.rigidbody2D.velocity = new Vector2(0, y);
 		}
@@ -44,8 +44,8 @@ public class Press : MonoBehaviour
 			gameObject.rigidbody2D.velocity = new Vector2(0, 0);
 		}
 		
-		// Checked after moving, so reaching the start height clears the flag.
-		if(gameObject.transform.position.y >= pos.y ) flag = 0;
+		// Checked after moving, so reaching the start height ends the return.
+		if(gameObject.transform.position.y >= pos.y ) returning = 0;
 		
 	}
 }

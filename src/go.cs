@@ -33,7 +33,7 @@ public class go : MonoBehaviour {
 	{
 	 	float f_velocity = 0;
 		float force = 0;
-		bool cond = false;
+		bool grounded = false;
 		
 		// Touching Press or Spike marks death. Update then plays the animation and reloads the
 		// level after four seconds.
@@ -72,7 +72,7 @@ public class go : MonoBehaviour {
 				{
 					if(contact.point.y <= gameObject.transform.position.y)
 					{
-						cond = true;
+						grounded = true;
 					}
 				}
 			}
@@ -82,12 +82,12 @@ public class go : MonoBehaviour {
 				{
 					if(contact.point.y >= gameObject.transform.position.y)
 					{
-						cond = true;
+						grounded = true;
 					}
 				}
 			}
 		
-		if(cond)
+		if(grounded)
 		{
 			
 			
