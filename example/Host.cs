@@ -153,7 +153,7 @@ public static class Host {
 		{
 			Rigidbody2D body = o.rigidbody2D;
 			body.velocity = new Vector2(body.velocity.x + body.force.x * step, body.velocity.y + body.force.y * step);
-			body.force = new Vector2(0, 0);
+			body.force = Vector2.zero;
 			o.transform.Translate(new Vector3(body.velocity.x * step, body.velocity.y * step, 0));
 		}
 		MonoBehaviour.RunCoroutines(step);

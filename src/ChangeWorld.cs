@@ -47,7 +47,7 @@ public class ChangeWorld : MonoBehaviour
 					Vector2 vector = myCollision.gameObject.transform.position;
 					vector.y -= ybox;
 					myCollision.gameObject.rigidbody2D.gravityScale = -1;
-					myCollision.gameObject.rigidbody2D.velocity = new Vector2(0,0);
+					myCollision.gameObject.rigidbody2D.velocity = Vector2.zero;
 					myCollision.gameObject.transform.position = vector;
 				}
 				else
@@ -55,7 +55,7 @@ public class ChangeWorld : MonoBehaviour
 					Vector2 vector = myCollision.gameObject.transform.position;
 					vector.y += ybox;
 					myCollision.gameObject.rigidbody2D.gravityScale = 1;
-					myCollision.gameObject.rigidbody2D.velocity = new Vector2(0,0);
+					myCollision.gameObject.rigidbody2D.velocity = Vector2.zero;
 					myCollision.gameObject.transform.position = vector;
 				}
 			}

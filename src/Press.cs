@@ -41,7 +41,7 @@ public class Press : MonoBehaviour
 		else
 		{
 			gameObject.rigidbody2D.AddForce(force);
-			gameObject.rigidbody2D.velocity = new Vector2(0, 0);
+			gameObject.rigidbody2D.velocity = Vector2.zero;
 		}
 		
 		// Checked after moving, so reaching the start height ends the return.

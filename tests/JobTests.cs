@@ -122,7 +122,7 @@ public class JobTests {
 		Run("E player+box");
 		Assert.Equal(new Vector3(3, -6, 0), box.transform.position);
 		Assert.Equal(-1, box.gravityScale);
-		Assert.Equal(new Vector2(0, 0), box.velocity);
+		Assert.Equal(Vector2.zero, box.velocity);
 		Run("Q player+ground", "player+ground", "E player1+box");
 		Assert.Equal(1, box.transform.position.y);
 		Assert.Equal(1, box.gravityScale);
